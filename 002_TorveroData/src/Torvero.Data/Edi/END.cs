@@ -1,0 +1,10 @@
+namespace Torvero.Data.Edi
+{
+	public class END : Block
+	{
+		public END()
+			: base( "END" )
+		{
+		}
+	}
+}

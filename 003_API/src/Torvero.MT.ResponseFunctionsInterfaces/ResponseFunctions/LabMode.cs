@@ -1,0 +1,7 @@
+namespace Torvero.MT.ResponseFunctions
+{
+    public static class LabMode
+    {
+        public static bool XXYYRho;
+    }
+}

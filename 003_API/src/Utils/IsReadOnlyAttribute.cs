@@ -1,0 +1,6 @@
+using System;
+
+namespace System.Runtime.CompilerServices
+{
+    internal sealed class IsReadOnlyAttribute : Attribute { }
+}
