@@ -1,5 +1,4 @@
 using System;
-using Torvero.MTCorrector.Utils;
 
 namespace Torvero.MTCorrector.Data
 {

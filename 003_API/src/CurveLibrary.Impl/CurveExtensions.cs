@@ -1,5 +1,3 @@
-using Torvero.MTCorrector.Utils;
-
 namespace Torvero.MTCorrector.Data
 {
     public static class CurveDuplicator

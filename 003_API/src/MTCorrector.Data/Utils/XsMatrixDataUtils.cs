@@ -288,7 +288,7 @@ namespace Torvero.MTCorrector.Data {
                     int df = 2*n - 4;
                     double b = (4*FisherUtil.GetValue(df))/df;
                     double num1 = Coherence2(xs(xIn, yIn), xs(xIn, xIn), xs(yIn, yIn));
-                    double num2 = CoherenceP2(xs(o, xIn), xs(o, yIn), xs(o, o), xx.Value, xy.Value);
+                    double num2 = CoherenceP2(xs(xIn, o), xs(yIn, o), xs(o, o), xx.Value, xy.Value);
 
                     var varXX = b * ((1 - num2) * xs(o, o) / ((1 - num1) * xs(xIn, xIn))).Magnitude;
                     var varXY = b * ((1 - num2) * xs(o, o) / ((1 - num1) * xs(yIn, yIn))).Magnitude;

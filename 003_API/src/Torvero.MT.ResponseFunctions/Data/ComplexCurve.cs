@@ -133,6 +133,24 @@ namespace Torvero.MTCorrector.Data
 
             public override UInt32 GetMark(Int32 index) => _data[index].Mark;
 
+            public override IList<MagPhsComplex> GetComplexSamples() => _data.Select(s => new MagPhsComplex(s.Mag, s.Phs)).ToList();
+
+            public override IEnumerable<Single> GetComplexVariances() => _data.Select(s => s.Var).ToList();
+
+            public override void SetMarks(IEnumerable<UInt32> marks)
+            {
+                var index = 0;
+                foreach (var mark in marks)
+                {
+                    _data[index].Mark = mark;
+                    UpdateChildCurve(CType.Re, DType.Mark, index);
+                    UpdateChildCurve(CType.Im, DType.Mark, index);
+                    UpdateChildCurve(CType.Mag, DType.Mark, index);
+                    UpdateChildCurve(CType.Phs, DType.Mark, index);
+                    index++;
+                }
+            }
+
             public override void SetReal(Int32 index, Single value)
             {
                 Util.InfinityToNaN(ref value);
@@ -367,12 +385,31 @@ namespace Torvero.MTCorrector.Data
             public override float GetVariance(int index) => throw new NotSupportedException();
             public override uint GetMark(int index) => throw new NotSupportedException();
 
+            public override IList<MagPhsComplex> GetComplexSamples()
+            {
+                if (_mag != null && _phs != null)
+                    return Enumerable.Range(0, DataCount).Select(i => new MagPhsComplex(_mag.GetValue(i), _phs.GetValue(i))).ToList();
+                if (_re != null && _im != null)
+                    return Enumerable.Range(0, DataCount).Select(i => MagPhsComplex.FromCartesianCoordinates(_re.GetValue(i), _im.GetValue(i))).ToList();
+                throw new InvalidOperationException();
+            }
+
+            public override IEnumerable<float> GetComplexVariances()
+            {
+                if (_mag != null && _phs != null)
+                    return Enumerable.Range(0, DataCount).Select(i => VarianceTransformations.FromMagToComplex(_mag.GetVariance(i))).ToList();
+                if (_re != null && _im != null)
+                    return Enumerable.Range(0, DataCount).Select(i => VarianceTransformations.FromReImToComplex(_re.GetVariance(i))).ToList();
+                throw new InvalidOperationException();
+            }
+
             public override void SetReal(int index, float value) => throw new NotSupportedException();
             public override void SetImaginary(int index, float value) => throw new NotSupportedException();
             public override void SetMagnitude(int index, float value) => throw new NotSupportedException();
             public override void SetPhase(int index, float value) => throw new NotSupportedException();
             public override void SetVariance(int inde, float value) => throw new NotSupportedException();
             public override void SetMark(int index, uint value) => throw new NotSupportedException();
+            public override void SetMarks(IEnumerable<uint> marks) => throw new NotSupportedException();
         }
 
         public const uint ReImDeletedMask = 0x80800000;
@@ -429,6 +466,24 @@ namespace Torvero.MTCorrector.Data
         public abstract uint GetMark(int index);
 
         /// <summary>
+        /// Возвращает комплексные значения кривой
+        /// </summary>
+        /// <returns></returns>
+        public abstract IList<MagPhsComplex> GetComplexSamples();
+
+        /// <summary>
+        /// Возвращает дисперсии комплексных значений кривой
+        /// </summary>
+        /// <returns></returns>
+        public abstract IEnumerable<float> GetComplexVariances();
+
+        /// <summary>
+        /// Возвращает метки всех точек кривой
+        /// </summary>
+        /// <returns></returns>
+        public uint[] GetMarks() => Enumerable.Range(0, DataCount).Select(GetMark).ToArray();
+
+        /// <summary>
         /// Задает новое значение действительной части по индексу
         /// </summary>
         /// <param name="index"></param>
@@ -459,6 +514,12 @@ namespace Torvero.MTCorrector.Data
         public abstract void SetVariance(int index, float value);
 
         public abstract void SetMark(int index, uint value);
+
+        /// <summary>
+        /// Задает метки всех точек кривой без согласования
+        /// </summary>
+        /// <param name="marks"></param>
+        public abstract void SetMarks(IEnumerable<uint> marks);
 
         /// <summary>
         /// Возвращает фактическое количество данных

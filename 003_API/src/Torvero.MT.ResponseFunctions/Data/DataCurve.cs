@@ -216,6 +216,24 @@ namespace Torvero.MTCorrector.Data
         }
 
         /// <summary>
+        /// Возвращает копию частот измерений
+        /// </summary>
+        /// <returns></returns>
+        public Single[] GetFrequencies()
+        {
+            return (Single[])_frequencies.Clone();
+        }
+
+        /// <summary>
+        /// Возвращает копию весов оконной функции
+        /// </summary>
+        /// <returns></returns>
+        public Single[] GetWeights()
+        {
+            return (Single[])_weights.Clone();
+        }
+
+        /// <summary>
         /// Осуществляет бинарный поиск частоты в массиве, возвращает индекс или дополнительный код первого большего
         /// элемента массива, иначе дополнительный код длины массива
         /// </summary>
@@ -248,6 +266,15 @@ namespace Torvero.MTCorrector.Data
         public Boolean SetIsDeleted(int index, bool value)
         {
             return _deletedMask[index] = value;
+        }
+
+        /// <summary>
+        /// Возвращает копию маски исключенных измерений
+        /// </summary>
+        /// <returns></returns>
+        public BitArray GetIsDeletedMask()
+        {
+            return new BitArray(_deletedMask);
         }
 
         #endregion Deleted mask
