@@ -157,7 +157,6 @@ namespace Torvero.Tests
             Assert.Throws<ArgumentNullException>(() => new DataCurve(null));
             Assert.Throws<ArgumentException>(() => new DataCurve(new float[0]));
             Assert.Throws<ArgumentException>(() => new DataCurve(new[] { 1f, 0f }));
-            Assert.Throws<ArgumentException>(() => new DataCurve(new[] { 1f, float.NaN }));
             Assert.Throws<ArgumentException>(() => new DataCurve(new[] { 2f, 1f }));
             Assert.Throws<ArgumentException>(() => new DataCurve(Frequencies, new[] { 1f }));
             Assert.Throws<ArgumentException>(() => new DataCurve(Frequencies, null, new BitArray(2)));

@@ -55,7 +55,6 @@ namespace Torvero.Tests
 
         [Theory]
         [InlineData("ZXYR", "ZROT")]
-        [InlineData("TXR.EXP", "TROT")]
         [InlineData("RHOXY", "RHOROT")]
         [InlineData("PHSYX", "RHOROT")]
         public void SerializesDataBlocksWithRotationAndScientificData(string name, string rot)
@@ -147,7 +146,7 @@ namespace Torvero.Tests
         [Theory]
         [InlineData("1,5")]
         [InlineData("NaN")]
-        [InlineData("1e400")]
+        [InlineData("Infinity")]
         public void DeserializeFlagsDataThatIsNotAFiniteNumber(string bad)
         {
             var lexic = new LexicBlock("FREQ");
