@@ -114,6 +114,11 @@ namespace Torvero.Tests
             Assert.Equal(Mark.Primary, phs.GetMark(1));
             Assert.Equal(Mark.Normal, mag.GetMark(1));
             Assert.Same(curve, re.ComplexCurve);
+
+            // writing a view its own value, zero here, changes nothing: the phase of a zero magnitude stays
+            var zero = ComplexCurve.FromMagPhs(new[] { 0f }, new[] { 1f }, null);
+            zero.ReCurve.SetValue(0, 0f);
+            Assert.Equal(1f, zero.GetPhase(0));
         }
 
         [Fact]

@@ -168,10 +168,15 @@ namespace Torvero.Tests
             var head = new HEAD { DATAID = "S01" };
             ISection section = new Section<HEAD>(head);
             var info = new INFO { MAXINFO = 10 };
+            var emeas = new EMEAS { ID = 1 };
 
             section.Blocks.Add(info);
-            section.Blocks.AddRange(new Block[] { new EMEAS { ID = 1 }, new EMEAS { ID = 1 } });
+            section.Blocks.AddRange(new Block[] { emeas, new EMEAS { ID = 1 } });
             section.Blocks.Remove(info);
+            section.Blocks.Remove(emeas);
+            section.Blocks.Add(emeas);
+
+            Assert.Throws<InvalidOperationException>(() => section.Blocks.Add(emeas));
 
             Assert.Same(head, section.MainBlock);
             Assert.Same(head, ((ISection<HEAD>)section).MainBlock);

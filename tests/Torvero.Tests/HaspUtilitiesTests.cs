@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Windows.Forms;
 using Torvero.HASP;
 using Xunit;
 
@@ -11,6 +13,9 @@ namespace Torvero.Tests
         public void CheckExpirationDateShowsTheNoDongleNoticeWithoutThrowing()
         {
             Utilities.CheckExpirationDate(new[] { 1, 2 });
+
+            // Under Mono the balloon is a form of its own, and it stays up after the call.
+            Assert.Contains(Application.OpenForms.Cast<Form>(), form => form.Visible && form.Text == "No applicable HASP dongle was found.");
         }
 
         [Fact]

@@ -44,7 +44,8 @@ namespace Torvero.HASP
             if (allFeaturesFound && expirationDate == DateTimeOffset.MaxValue)
                 return;
 
-            using (var trayIcon = new System.Windows.Forms.NotifyIcon())
+            // Значок в области уведомлений живёт, пока оповещение не закроют или не нажмут, либо до выхода из приложения.
+            var trayIcon = new System.Windows.Forms.NotifyIcon();
             {
                 using (var torveroIconStream = Assembly.GetExecutingAssembly()
                     .GetManifestResourceStream("Torvero.HASP.Resources.torvero.ico"))
@@ -88,17 +89,29 @@ namespace Torvero.HASP
                         }
 
                         IntPtr windowsIconHandle = default(IntPtr);
+                        EventHandler release = null;
+                        release = (sender, e) =>
+                        {
+                            AppDomain.CurrentDomain.ProcessExit -= release;
+                            trayIcon.Dispose();
+                            if (windowsIconHandle != default(IntPtr))
+                                Win32Native.User32.DestroyIcon(windowsIconHandle);
+                            windowsIconHandle = default(IntPtr);
+                        };
                         try
                         {
                             windowsIconHandle = torveroIconBitmap.GetHicon();
                             trayIcon.Icon = Icon.FromHandle(windowsIconHandle);
+                            trayIcon.BalloonTipClosed += release;
+                            trayIcon.BalloonTipClicked += release;
+                            AppDomain.CurrentDomain.ProcessExit += release;
                             trayIcon.Visible = true;
                             trayIcon.ShowBalloonTip(2000, title, text, icon);
                         }
-                        finally
+                        catch
                         {
-                            if (windowsIconHandle != default(IntPtr))
-                                Win32Native.User32.DestroyIcon(windowsIconHandle);
+                            release(trayIcon, EventArgs.Empty);
+                            throw;
                         }
                     }
                 }

@@ -28,7 +28,7 @@ namespace Torvero.Data.Edi
             if (x==null) return true;
             if (!x.Name.Equals(y.Name,System.StringComparison.OrdinalIgnoreCase)) return false;
             if (x.GetType()!=y.GetType()) return false;
-            if (x is EMEAS || x is HMEAS) return false;
+            if (x is EMEAS || x is HMEAS) return object.ReferenceEquals(x,y);
             if (x.GetDataProperties().Any(p => !object.Equals(x.GetValue(p.Name),y.GetValue(p.Name)))) return false;
             if (x.ExtraProperties.Count!=y.ExtraProperties.Count) return false;
             if (x.ExtraProperties.Count==0) return true;

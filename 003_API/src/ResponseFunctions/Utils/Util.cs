@@ -8,7 +8,7 @@ namespace Torvero.MTCorrector.Data
         {
             const double deltaThreshold = 0.001;
 
-            return float.IsNaN(value1) && float.IsNaN(value2) || Math.Abs((value1 - value2) / value1) < deltaThreshold;
+            return value1 == value2 || float.IsNaN(value1) && float.IsNaN(value2) || Math.Abs((value1 - value2) / value1) < deltaThreshold;
         }
 
         public static void InfinityToNaN(ref float value)
