@@ -105,18 +105,14 @@ namespace Torvero.MTCorrector.Data
 
         private static RealCurveAccessor GetPair(this RealCurveAccessor accessor)
         {
-            var re = RealCurveAccessor.Re;
-            var im = RealCurveAccessor.Im;
-            if (accessor == re)
-                return im;
-            if (accessor == im)
-                return re;
-            var mag = RealCurveAccessor.Mag;
-            var phs = RealCurveAccessor.Phs;
-            if (accessor == mag)
-                return phs;
-            if (accessor == phs)
-                return mag;
+            if (accessor == RealCurveAccessor.Re)
+                return RealCurveAccessor.Im;
+            if (accessor == RealCurveAccessor.Im)
+                return RealCurveAccessor.Re;
+            if (accessor == RealCurveAccessor.Mag)
+                return RealCurveAccessor.Phs;
+            if (accessor == RealCurveAccessor.Phs)
+                return RealCurveAccessor.Mag;
 
             throw new InvalidOperationException();
         }

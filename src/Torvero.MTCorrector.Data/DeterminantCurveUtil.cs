@@ -60,7 +60,7 @@ namespace Torvero.MTCorrector.Data
                 var znn1 = zx[i].Magnitude * zx[i].Magnitude;
                 var znn2 = zy[i].Magnitude * zy[i].Magnitude;
                 mags[i] = (float)Math.Sqrt(znn1 + znn2);
-                phases[i] = (float)((znn1 * zx[i].Phase + znn2 * zy[i].Phase) / (znn1 + znn2));
+                phases[i] = (znn1 * zx[i].Phase + znn2 * zy[i].Phase) / (znn1 + znn2);
             }
             return ComplexCurve.FromMagPhs(mags, phases, new float[mags.Length]);
         }
@@ -94,7 +94,7 @@ namespace Torvero.MTCorrector.Data
                 float z21m = z21[i].Magnitude;
                 float z22m = z22[i].Magnitude;
 
-                detvar[i] = (float)((z11m*v11[i] + z22m*v22[i] + z12m*v12[i] + z21m*v21[i])/(z11m + z12m + z21m + z22m));
+                detvar[i] = (z11m*v11[i] + z22m*v22[i] + z12m*v12[i] + z21m*v21[i])/(z11m + z12m + z21m + z22m);
             }
             return ComplexCurve.FromComplex(det, detvar);
         }

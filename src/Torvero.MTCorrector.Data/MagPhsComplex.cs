@@ -185,7 +185,7 @@ namespace Torvero.MTCorrector.Data
         /// </returns>
         public static MagPhsComplex operator -(MagPhsComplex left, MagPhsComplex right)
         {
-            return (MagPhsComplex)((Complex)left - (Complex)right);
+            return (Complex)left - (Complex)right;
         }
         /// <summary>
         /// Adds two Magnitude-Phase complex numbers and returns the result.
@@ -198,7 +198,7 @@ namespace Torvero.MTCorrector.Data
         /// </returns>
         public static MagPhsComplex operator +(MagPhsComplex left, MagPhsComplex right)
         {
-            return (MagPhsComplex)((Complex)left + (Complex)right);
+            return (Complex)left + (Complex)right;
         }
         /// <summary>
         /// Divides a specialized complex number by another specialized complex number.
@@ -211,7 +211,7 @@ namespace Torvero.MTCorrector.Data
         /// </returns>
         public static MagPhsComplex operator /(MagPhsComplex left, MagPhsComplex right)
         {
-            return (MagPhsComplex)((Complex)left / (Complex)right);
+            return (Complex)left / (Complex)right;
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Torvero.MTCorrector.Data
 
             public override void UpdateMark(RealCurve real, ComplexCurve curve, int index)
             {
-                real.SetMarkUnsafe(index, (Mark)((byte)((curve.GetMark(index) >> 24) & 0xff)));
+                real.SetMarkUnsafe(index, (Mark)((curve.GetMark(index) >> 24) & 0xff));
             }
 
             public override void UpdateValue(RealCurve real, ComplexCurve curve, int index)
@@ -34,7 +34,7 @@ namespace Torvero.MTCorrector.Data
 
             public override void UpdateBaseMark(RealCurve real, ComplexCurve curve, int index)
             {
-                curve.SetMark(index, curve.GetMark(index) & 0xffffff | ((uint)(byte)real.GetMark(index) << 24));
+                curve.SetMark(index, curve.GetMark(index) & 0xffffff | ((uint)real.GetMark(index) << 24));
             }
 
             public override void UpdateBaseValue(RealCurve real, ComplexCurve curve, int index)
@@ -52,7 +52,7 @@ namespace Torvero.MTCorrector.Data
 
             public override void UpdateMark(RealCurve real, ComplexCurve curve, int index)
             {
-                real.SetMarkUnsafe(index, (Mark)((byte)((curve.GetMark(index) >> 16) & 0xff)));
+                real.SetMarkUnsafe(index, (Mark)((curve.GetMark(index) >> 16) & 0xff));
             }
 
             public override void UpdateValue(RealCurve real, ComplexCurve curve, int index)
@@ -67,7 +67,7 @@ namespace Torvero.MTCorrector.Data
             
             public override void UpdateBaseMark(RealCurve real, ComplexCurve curve, int index)
             {  
-                curve.SetMark(index, (curve.GetMark(index) & 0xff00ffff) | ((uint)(byte)real.GetMark(index) << 16));
+                curve.SetMark(index, (curve.GetMark(index) & 0xff00ffff) | ((uint)real.GetMark(index) << 16));
             }
 
             public override void UpdateBaseValue(RealCurve real, ComplexCurve curve, int index)
@@ -85,7 +85,7 @@ namespace Torvero.MTCorrector.Data
 
             public override void UpdateMark(RealCurve real, ComplexCurve curve, int index)
             {
-                real.SetMarkUnsafe(index, (Mark)((byte)((curve.GetMark(index) >> 8) & 0xff)));
+                real.SetMarkUnsafe(index, (Mark)((curve.GetMark(index) >> 8) & 0xff));
             }
 
             public override void UpdateValue(RealCurve real, ComplexCurve curve, int index)
@@ -100,7 +100,7 @@ namespace Torvero.MTCorrector.Data
 
             public override void UpdateBaseMark(RealCurve real, ComplexCurve curve, int index)
             {
-                curve.SetMark(index, (curve.GetMark(index) & 0xffff00ff) | ((uint)(byte)real.GetMark(index) << 8));
+                curve.SetMark(index, (curve.GetMark(index) & 0xffff00ff) | ((uint)real.GetMark(index) << 8));
             }
             
             public override void UpdateBaseValue(RealCurve real, ComplexCurve curve, int index)
@@ -122,7 +122,7 @@ namespace Torvero.MTCorrector.Data
 
             public override void UpdateMark(RealCurve real, ComplexCurve curve, int index)
             {
-                real.SetMarkUnsafe(index, (Mark)((byte)(curve.GetMark(index) & 0xff)));
+                real.SetMarkUnsafe(index, (Mark)(curve.GetMark(index) & 0xff));
             }
             
             public override void UpdateValue(RealCurve real, ComplexCurve curve, int index)
