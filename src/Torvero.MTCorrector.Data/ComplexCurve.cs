@@ -407,7 +407,7 @@ namespace Torvero.MTCorrector.Data
             public override void SetImaginary(int index, float value) => throw new NotSupportedException();
             public override void SetMagnitude(int index, float value) => throw new NotSupportedException();
             public override void SetPhase(int index, float value) => throw new NotSupportedException();
-            public override void SetVariance(int inde, float value) => throw new NotSupportedException();
+            public override void SetVariance(int index, float value) => throw new NotSupportedException();
             public override void SetMark(int index, uint value) => throw new NotSupportedException();
             public override void SetMarks(IEnumerable<uint> marks) => throw new NotSupportedException();
         }

@@ -253,10 +253,10 @@ namespace Torvero.MTCorrector.Data {
                         var in1Out2 = xs(inComp1, outComp2);
                         var in2Out2 = xs(inComp2, outComp2);
 
-                        var three2 = (out2Noise1 * in2Noise2 - in2Noise1 * out2Noise2) / det;
-                        var three3 = (in1Noise1 * out2Noise2 - out2Noise1 * in1Noise2) / det;
-                        var interZxy = real(three2 * in1Out2 + three3 * in2Out2 - three2 * inXs * conjugate(three3));
-                        var zyy = Math.Abs(mag(outComp2) - 2 * interZxy + mag2(three2) * mag(inComp1) + mag2(three3) * mag(inComp2));
+                        var coef3 = (out2Noise1 * in2Noise2 - in2Noise1 * out2Noise2) / det;
+                        var coef4 = (in1Noise1 * out2Noise2 - out2Noise1 * in1Noise2) / det;
+                        var interZxy = real(coef3 * in1Out2 + coef4 * in2Out2 - coef3 * inXs * conjugate(coef4));
+                        var zyy = Math.Abs(mag(outComp2) - 2 * interZxy + mag2(coef3) * mag(inComp1) + mag2(coef4) * mag(inComp2));
                         data.YX.Variance = ToVariance(zyy * noise1 / baseP);
                         data.YY.Variance = ToVariance(zyy * noise2 / baseP);
                     }

@@ -32,9 +32,9 @@ namespace Torvero.Data.Edi
             if (x.GetDataProperties().Any(p => !object.Equals(x.GetValue(p.Name),y.GetValue(p.Name)))) return false;
             if (x.ExtraProperties.Count!=y.ExtraProperties.Count) return false;
             if (x.ExtraProperties.Count==0) return true;
-            var keys2=new System.Collections.Generic.HashSet<string>(x.ExtraProperties.Keys,System.StringComparer.OrdinalIgnoreCase);
-            var keys=new System.Collections.Generic.HashSet<string>(y.ExtraProperties.Keys,System.StringComparer.OrdinalIgnoreCase);
-            if (!keys2.SetEquals(keys)) return false;
+            var xKeys=new System.Collections.Generic.HashSet<string>(x.ExtraProperties.Keys,System.StringComparer.OrdinalIgnoreCase);
+            var yKeys=new System.Collections.Generic.HashSet<string>(y.ExtraProperties.Keys,System.StringComparer.OrdinalIgnoreCase);
+            if (!xKeys.SetEquals(yKeys)) return false;
             return x.ExtraProperties.Join(y.ExtraProperties,v=>v.Key,v=>v.Key,(v1,v2)=>System.StringComparer.OrdinalIgnoreCase.Equals(v1.Value,v2.Value)).All(v=>v);
 
 
