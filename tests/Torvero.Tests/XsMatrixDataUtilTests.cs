@@ -19,7 +19,7 @@ namespace Torvero.Tests
         {
             var random = new Random(7);
             Func<Complex> next = () => new Complex(random.NextDouble() - 0.5, random.NextDouble() - 0.5);
-            var channels = Enumerable.Range(0, 7).Select(_ => new Complex[40]).ToArray();
+            var channels = Enumerable.Range(0, XsData7.Stride).Select(_ => new Complex[40]).ToArray();
             for (int k = 0; k < 40; k++)
             {
                 Complex hx = next(), hy = next();
@@ -37,14 +37,14 @@ namespace Torvero.Tests
         // The EDI 7x7 layout: auto-spectra on the diagonal, real parts of <a b*> below it, imaginary parts of <b a*> above it.
         private static double[] EdiMatrix(Complex[][] channels)
         {
-            var data = new double[49];
-            for (int i = 0; i < 7; i++)
-                for (int j = i; j < 7; j++)
+            var data = new double[XsData7.Stride * XsData7.Stride];
+            for (int i = 0; i < XsData7.Stride; i++)
+                for (int j = i; j < XsData7.Stride; j++)
                 {
                     var s = channels[i].Zip(channels[j], (a, b) => a * Complex.Conjugate(b)).Aggregate(Complex.Zero, (x, y) => x + y);
-                    data[j * 7 + i] = s.Real;
+                    data[j * XsData7.Stride + i] = s.Real;
                     if (i != j)
-                        data[i * 7 + j] = -s.Imaginary;
+                        data[i * XsData7.Stride + j] = -s.Imaginary;
                 }
             return data;
         }
