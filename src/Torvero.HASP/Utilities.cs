@@ -134,8 +134,8 @@ namespace Torvero.HASP
                     return "дня";
                 return "дней";
             }
-            if (days % 10 == 1)
-                return "day"; //// 1, 11, 21, 31 day / 1, 101, 201 day
+            if (days == 1)
+                return "day"; //// 1 day / 0, 11, 21, 31, 101 days
             return "days";
         }
 

@@ -110,7 +110,7 @@ namespace Torvero.MTCorrector.Data
                     throw new ArgumentException(
                         $"{nameof(DataCurve)}::{nameof(DataCurve)}: Frequencies collection and deleted mask must have equal sizes");
 
-                _deletedMask = deletedMask;
+                _deletedMask = new BitArray(deletedMask);
             }
         }
 

@@ -236,6 +236,11 @@ namespace Torvero.Tests
             Assert.Equal(data.W.ZX.ReCurve.GetVariance(1), clone.W.ZX.ReCurve.GetVariance(1));
             Assert.Same(clone, clone.T.DataCurve);
             Assert.Null(CurveDuplicator.Clone((DataCurve)null));
+
+            var mask = new BitArray(3);
+            var masked = new DataCurve(Frequencies, null, mask);
+            mask[0] = true;
+            Assert.False(masked.GetIsDeleted(0));
         }
     }
 }

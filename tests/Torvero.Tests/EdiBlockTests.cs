@@ -193,15 +193,18 @@ namespace Torvero.Tests
             same.ExtraProperties["NOTE"] = "FIELD";
             var other = new INFO { MAXINFO = 11 };
             other.ExtraProperties["Note"] = "Field";
+            var otherNote = new INFO { MAXINFO = 10 };
+            otherNote.ExtraProperties["NOTE"] = "Office";
             blocks.Add(first);
 
             var duplicate = Assert.Throws<InvalidOperationException>(() => blocks.Add(same));
             blocks.Add(other);
+            blocks.Add(otherNote);
             var missing = Assert.Throws<InvalidOperationException>(() => blocks.Remove(new INFO()));
 
             Assert.Equal("The block already exists in the section.", duplicate.Message);
             Assert.Equal("The block does not exist in the section.", missing.Message);
-            Assert.Equal(2, blocks.Count);
+            Assert.Equal(3, blocks.Count);
         }
     }
 }

@@ -101,6 +101,17 @@ namespace Torvero.Tests
         }
 
         [Fact]
+        public void CoherenceBasedVarianceUsesTheFValueOfItsDegreesOfFreedom()
+        {
+            // df = 2 stacks - 4; the squared variance is 4 F(4, df) / df times a part that does not depend on the stacks
+            var data = EdiMatrix(Channels(0.2));
+            var df24 = Calculate(data, ProcessingType.LH, VarianceCalculationType.Coherences, stacks: 14).Z.XY.Variance;
+            var df30 = Calculate(data, ProcessingType.LH, VarianceCalculationType.Coherences, stacks: 17).Z.XY.Variance;
+
+            Assert.Equal(2.7763 / 24 / (2.6896 / 30), df24 * df24 / (df30 * df30), 3);
+        }
+
+        [Fact]
         public void WeightBasedVarianceScalesTheMagnitude()
         {
             var result = Calculate(EdiMatrix(Channels(0)), ProcessingType.LH, VarianceCalculationType.Weights, stacks: 40, weight: 10);

@@ -35,7 +35,7 @@ namespace Torvero.Data.Edi
             var xKeys=new System.Collections.Generic.HashSet<string>(x.ExtraProperties.Keys,System.StringComparer.OrdinalIgnoreCase);
             var yKeys=new System.Collections.Generic.HashSet<string>(y.ExtraProperties.Keys,System.StringComparer.OrdinalIgnoreCase);
             if (!xKeys.SetEquals(yKeys)) return false;
-            return x.ExtraProperties.Join(y.ExtraProperties,v=>v.Key,v=>v.Key,(v1,v2)=>System.StringComparer.OrdinalIgnoreCase.Equals(v1.Value,v2.Value)).All(v=>v);
+            return x.ExtraProperties.Join(y.ExtraProperties,v=>v.Key,v=>v.Key,(v1,v2)=>System.StringComparer.OrdinalIgnoreCase.Equals(v1.Value,v2.Value),System.StringComparer.OrdinalIgnoreCase).All(v=>v);
 
 
         }
